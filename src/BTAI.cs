@@ -158,6 +158,6 @@ public class BTAI : MonoBehaviour
     }
     public void FarSkill(string Name_)
     {
-        CloseRangeSkill.Invoke(Name_);
+        FarRangeSkill.Invoke(Name_);
     }
 }

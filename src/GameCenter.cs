@@ -52,6 +52,9 @@ public class GameCenter : MonoBehaviour
     Dictionary<string, UnityAction> keywords = new Dictionary<string, UnityAction>();
     public void 语音重置()
     {
+        keywordRecognizer?.Dispose();
+        keywordRecognizer = null;
+        keywords.Clear();
     }
     public void 语音增加(List<Speech> speech)
     {
@@ -73,8 +76,8 @@ public class GameCenter : MonoBehaviour
     }
     public void 语音输入初始化()
     {
-        // The recognizer is built only once, from the keywords known at that moment. Phrases added
-        // later change the dictionary but are never listened for.
+        // The recognizer is built from the keywords known at that moment; 语音重置 drops it before the
+        // next pair's phrases are added.
         if (keywordRecognizer == null && keywords.Count > 0)
         {
             keywordRecognizer = new KeywordRecognizer(keywords.Keys.ToArray());

@@ -19,6 +19,28 @@ public class AnimationPlayAndMove : UnityEvent<MyEvent> { }
 [System.Serializable]
 public class AttackEvent : UnityEvent<Player_Base, MyEvent> { }
 
+[System.Serializable]
+public class MyEvent
+{
+    public string Name_;
+    public AttackData Attackdata_;
+    public AttackEvent OnBeginGetAttackExtra = new AttackEvent();
+    public AttackEvent OnInputBeginAttackExtra = new AttackEvent();
+    public AttackEvent OnFrameAttackExtra = new AttackEvent();
+    public AttackEvent OnEndFrameAttackOver = new AttackEvent();
+    public AttackEvent OnBeginAnimationAnimatorExtra = new AttackEvent();
+    public AttackEvent OnRunningAnimationAnimatorExtra = new AttackEvent();
+    public AttackEvent OnOverAnimationAnimatorExtra = new AttackEvent();
+}
+
+[System.Serializable]
+public class AttackData
+{
+    public float Damage;
+    public Vector2 AttackArea;
+    public List<string> AttackFx = new List<string>();
+    public List<MyKeyCode> KeyList = new List<MyKeyCode>();
+}
 
 
 

@@ -75,7 +75,7 @@ public class Skill_Mod : MonoBehaviour
         }
         // A jump interrupted mid-air must also be ended here. Otherwise the jump state would stay
         // set after its motion tweens have been killed.
-        if (Myself.IsJumping != JumpState.NotJumping)
+        if (Myself.IsJumping != Player_Base.飞行状态.站立)
         {
             Myself.跳跃结束();
             Myself.停止跳跃();
@@ -270,7 +270,7 @@ public class Skill_Mod : MonoBehaviour
     }
     public void 花露水_突进()
     {
-        if (Myself.IsJumping == JumpState.NotJumping && !Myself.State_Attack && !Myself.CantMove && !Myself.木桩模式)
+        if (Myself.IsJumping == Player_Base.飞行状态.站立 && !Myself.State_Attack && !Myself.CantMove && !Myself.木桩模式)
         {
             增加技能("花露水_突进", 水平位移(12f, 0.8f, Ease.Linear));
             Myself.animator.Play("突进");
@@ -358,7 +358,7 @@ public class Skill_Mod : MonoBehaviour
             transform.DOMoveX(transform.position.x + 20 * Myself.FaceDirection, 4).SetEase(Ease.Linear)
             .OnUpdate(() =>
             {
-                Player_Base player = Myself.攻击对方_Eventttt();
+                var player = Myself.攻击对方_Eventttt();
                 //只有碰撞到对手 才会开始计算中毒
                 player?.GetComponent<Skill_Mod>().AddPoison(10f);
             }).OnComplete(() =>
@@ -451,7 +451,7 @@ public class Skill_Mod : MonoBehaviour
     }
     public void 激光鱼_闪避向前()
     {
-        if (Myself.IsJumping == JumpState.NotJumping && !Myself.State_Attack && !Myself.CantMove && !Myself.木桩模式)
+        if (Myself.IsJumping == Player_Base.飞行状态.站立 && !Myself.State_Attack && !Myself.CantMove && !Myself.木桩模式)
         {
             Myself.State_Attack = true;
             Myself.IsGod = true;
@@ -878,7 +878,7 @@ public class Skill_Mod : MonoBehaviour
             opponent.CantMove = true;
             print("被击飞cantmove");
             //特效
-            if (attackedata.Attackdata_ != null && attackedata.Attackdata_.AttackFx.Count > 0)
+            if (attackedata?.Attackdata_ != null && attackedata.Attackdata_.AttackFx.Count > 0)
                 Myself.生成特效(attackedata.Attackdata_.AttackFx[UnityEngine.Random.Range(0, attackedata.Attackdata_.AttackFx.Count)], Myself.AttackPos.position);
             击飞(opponent, attackedata, flydistanceextra).OnComplete(() =>
             {
@@ -942,7 +942,7 @@ public class Skill_Mod : MonoBehaviour
     #region 语法糖
     public void 急退(Player_Base opponent = null, MyEvent attackedata = default)
     {
-        if (Myself.IsJumping == JumpState.NotJumping && !Myself.State_Attack && !Myself.CantMove && !Myself.木桩模式)
+        if (Myself.IsJumping == Player_Base.飞行状态.站立 && !Myself.State_Attack && !Myself.CantMove && !Myself.木桩模式)
         {
             Myself.State_Attack = true;
             Myself.IsGod = true;
@@ -954,7 +954,7 @@ public class Skill_Mod : MonoBehaviour
     }
     public void 闪避向前(Player_Base opponent = null, MyEvent attackedata = default)
     {
-        if (Myself.IsJumping == JumpState.NotJumping && !Myself.State_Attack && !Myself.CantMove && !Myself.木桩模式)
+        if (Myself.IsJumping == Player_Base.飞行状态.站立 && !Myself.State_Attack && !Myself.CantMove && !Myself.木桩模式)
         {
         Myself.State_Attack = true;
         Myself.IsGod = true;
@@ -1184,7 +1184,7 @@ public class Skill_Mod : MonoBehaviour
         {
             // AllActions must hold an entry for animationname. A missing key throws before the
             // animation plays.
-            Myself.AllActions[animationname].OnInputBeginAttackExtra(Myself.OpponentPlayerBase, Myself.AllActions[animationname]);
+            Myself.AllActions[animationname].OnInputBeginAttackExtra.Invoke(Myself.OpponentPlayerBase, Myself.AllActions[animationname]);
             print("通用_进入动画:" + animationname);
             Myself.animator.Play(animationname);
             Myself.State_Attack = true; //正在攻击当中

@@ -38,7 +38,7 @@ public class StateOver : StateMachineBehaviour
         // event__ is a field and may be null before any match, which would throw here; the check
         // only guards against an unnamed event.
         if (event__.Name_ != null)
-            event__.OnBeginAnimationAnimatorExtra(null, event__);
+            event__.OnBeginAnimationAnimatorExtra.Invoke(null, event__);
 
         #endregion
 
@@ -48,14 +48,14 @@ public class StateOver : StateMachineBehaviour
     {
         // Runs every frame the state is active, for whichever event was last bound on enter.
         if (event__.Name_ != null)
-            event__.OnRunningAnimationAnimatorExtra(null, event__);
+            event__.OnRunningAnimationAnimatorExtra.Invoke(null, event__);
     }
 
     //当前状态执行完毕
     override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         if (event__.Name_ != null)
-            event__.OnOverAnimationAnimatorExtra(null, event__);
+            event__.OnOverAnimationAnimatorExtra.Invoke(null, event__);
     }
 
 }

@@ -1,0 +1,60 @@
+// Stand-in for Behavior Designer (BehaviorDesigner.Runtime.Tasks): task base classes, their status, and the Invoke Method task.
+using System;
+using UnityEngine;
+
+namespace BehaviorDesigner.Runtime.Tasks
+{
+    public enum TaskStatus
+    {
+        Inactive,
+        Failure,
+        Success,
+        Running
+    }
+
+    [Serializable]
+    public abstract class Task
+    {
+        public GameObject gameObject;
+        public Transform transform;
+
+        public virtual TaskStatus OnUpdate()
+        {
+            return TaskStatus.Success;
+        }
+    }
+
+    [Serializable]
+    public abstract class Conditional : Task
+    {
+    }
+
+    [Serializable]
+    public abstract class Action : Task
+    {
+    }
+
+    [Serializable]
+    public class InvokeMethod : Action
+    {
+        public string componentName;
+        public string methodName;
+        public string stringArgument = "";
+
+        public override TaskStatus OnUpdate()
+        {
+            foreach (Component component in gameObject.GetComponents<Component>())
+            {
+                if (component.GetType().Name == componentName)
+                {
+                    if (string.IsNullOrEmpty(stringArgument))
+                        Host.Call(component, methodName);
+                    else
+                        Host.Call(component, methodName, stringArgument);
+                    break;
+                }
+            }
+            return TaskStatus.Success;
+        }
+    }
+}
