@@ -28,7 +28,7 @@ public static class Play
             for (var i = 1; i <= frames && !Host.Stopped; i++)
             {
                 Host.Step();
-                if (i % 50 == 0 && i < frames)
+                if (i % 25 == 0 && i < frames)
                 {
                     Console.WriteLine(Status());
                 }
