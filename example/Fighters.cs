@@ -155,6 +155,11 @@ public static class Fighters
         tree.AddTask(new GameStart { Myself = new SharedGameObject { Name = "Myself" } });
         tree.AddTask(new GetDistance { NowDistance = new SharedFloat { Name = "NowDistance" } });
         tree.AddTask(Invoke("Forward"));
+        if (fighter != "花露水")
+        {
+            // Walk in before attacking; 花露水's 直线攻击 is a long lunge that hits from where it stands.
+            tree.AddTask(new FloatComparison { float1 = new SharedFloat { Name = "NowDistance" }, float2 = 2.5f });
+        }
         tree.AddTask(new JudgeCanAttack());
         if (fighter == "矿工")
         {

@@ -1,4 +1,4 @@
-// Stand-in for Behavior Designer (BehaviorDesigner.Runtime.Tasks): task base classes, their status, and the Invoke Method task.
+// Stand-in for Behavior Designer (BehaviorDesigner.Runtime.Tasks): task base classes, their status, the Invoke Method and Float Comparison tasks.
 using System;
 using UnityEngine;
 
@@ -55,6 +55,25 @@ namespace BehaviorDesigner.Runtime.Tasks
                 }
             }
             return TaskStatus.Success;
+        }
+    }
+
+    // Behavior Designer's Float Comparison conditional (only the operation the trees here use).
+    [Serializable]
+    public class FloatComparison : Conditional
+    {
+        public enum Operation
+        {
+            LessThan
+        }
+
+        public Operation operation;
+        public SharedFloat float1;
+        public SharedFloat float2;
+
+        public override TaskStatus OnUpdate()
+        {
+            return float1.Value < float2.Value ? TaskStatus.Success : TaskStatus.Failure;
         }
     }
 }
