@@ -33,13 +33,13 @@ public static class Scene
         center.SetActive(false);
         var gc = center.AddComponent<GameCenter>();
         gc.SceneDatas = new List<SceneData>();
-        if (endless != true)
-        {
-            gc.SceneDatas.Add(Stage("Stage", true));
-        }
         if (endless != false)
         {
             gc.SceneDatas.Add(Stage("EndlessStage", false));
+        }
+        if (endless != true)
+        {
+            gc.SceneDatas.Add(Stage("Stage", true));
         }
         gc.PlayerOrder2 = opponents.Select(p => (PlayerName)Enum.Parse(typeof(PlayerName), p)).ToList();
         gc.SpawnPoint1 = new GameObject("SpawnPoint1").transform;
