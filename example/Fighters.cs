@@ -35,14 +35,14 @@ public static class Fighters
             Row("直线攻击", "J", 0.9f, 8, "0.05 花露水_直线攻击", "0.6 攻击对方_Event"),
             Row("喷洒", "U", 1.0f, 0, "0.05 花露水_喷洒"),
             Row("跳攻", "Fly J", 1.2f, 0, "0.05 花露水_跳攻"),
-            Row("喷水", "I", 0.8f, 0, "0.05 花露水_花露水喷水"),
+            Row("喷水", "I", 5.0f, 0, "0.05 花露水_花露水喷水"),
             Row("突进", "D D", 0.8f, 6, "OnInputBeginAttackExtra>花露水_突进", "0 花露水_突进无敌", "0.4 攻击对方_Event"),
         },
         ["高坚果"] = new[]
         {
             Row("攻击", "J", 0.5f, 8, "0.25 攻击对方_Event"),
-            Row("变大", "U", 0.8f, 0, "0.1 高坚果_变大"),
-            Row("护盾", "I", 0.5f, 0, "0.1 通用_加护盾"),
+            Row("变大", "U", 1.0f, 0, "0.1 高坚果_变大"),
+            Row("护盾", "I", 0.5f, 0, "0.1 通用_加护盾", "OnOverAnimationAnimatorExtra>通用_攻击结束"),
         },
         ["矿工"] = new[]
         {
@@ -257,6 +257,12 @@ public static class Fighters
             feet.myself = me;
             feet.foot1 = Child(root, "foot1", new Vector3(-0.3f, -1.4f, 0)).AddComponent<SpriteRenderer>();
             feet.foot2 = Child(root, "foot2", new Vector3(0.3f, -1.4f, 0)).AddComponent<SpriteRenderer>();
+        }
+        if (fighter == "花露水")
+        {
+            // Tall enough to reach a standing opponent from 喷水's glide, 2.7 above the ground.
+            me.AttackArea = new Vector2(2, 4);
+            me.ActionList.ForEach(m => m.Attackdata_.AttackArea = me.AttackArea);
         }
         if (fighter == "高坚果")
         {
