@@ -734,7 +734,7 @@ public class Skill_Mod : MonoBehaviour
     }
     public void 击退(Player_Base opponent = null, MyEvent attackedata = default)
     {
-        击退(opponent, attackedata.Attackdata_.Damage);
+        击退(opponent, attackedata?.Attackdata_.Damage ?? 0);
     }
     /// <summary>
     /// 不会受到击退效果 每一帧都在受到攻击 无所谓对手是怎样的用这个肯定没错

@@ -180,6 +180,20 @@ public class FightersOneTests
         Match.Frames(60);
         Assert.Equal(Player_Base.飞行状态.站立, One.IsJumping);
 
+        // A defended splash plays 站防 and pushes back, without attack data and without damage.
+        Match.Keys("L 1", "- 30");
+        Match.Gap(1);
+        hp = Two.CurrentHealth;
+        Match.Keys("Space 10", "G 1", "- 40");
+        Host.KeyDown(KeyCode.L);
+        Match.Until(() => Match.State(Two) == "站防", 40);
+        Host.KeyUp(KeyCode.L);
+        Assert.Equal(hp, Two.CurrentHealth);
+        x = Two.transform.position.x;
+        Match.Frames(15);
+        Assert.True(Two.transform.position.x > x + 1);
+        Match.Frames(40);
+
         Match.Gap(-6);
         Match.Keys("A 1");
         x = One.transform.position.x;
