@@ -54,7 +54,7 @@ public static class Fighters
         {
             Row("射激光", "J", 0.5f, 6, "0.05 射激光"),
             Row("连射", "U", 0.9f, 6, "0.1 连射三发", "0.35 连射三发", "0.6 连射三发"),
-            Row("跳攻", "Fly J", 0.5f, 6, "0.05 激光鱼_跳攻"),
+            Row("跳攻", "Fly J", 0.5f, 6, "0.05 激光鱼_跳攻", "0.5 跳跃结束"),
             Row("下射", "Fly U", 0.5f, 6, "0.05 激光鱼_向下射激光"),
             Row("嘴攻", "K", 0.6f, 8, "0.05 激光鱼_嘴攻", "0.3 攻击对方_Event"),
             Row("往前顶", "I", 0.7f, 8, "0.05 激光鱼_往前顶", "0.35 攻击对方_Event"),
@@ -339,15 +339,15 @@ public static class Fighters
         var root = Host.Prefab("HookAnimation");
         var anim = root.AddComponent<HookAnimation>();
         anim.Hooks = new List<Hook>();
-        for (var i = 0; i < 3; i++)
+        for (var i = 0; i < 2; i++)
         {
             var h = Child(root, "Hook" + i, Vector3.zero);
             h.AddComponent<SpriteRenderer>();
             var hook = h.AddComponent<Hook>();
             hook.MyCurve = h.AddComponent<BGCurve>();
             hook.MyCurve.AddPoint(new BGCurvePoint());
-            hook.MidPointLocal = new Vector3(i - 1, 4, 0);
-            hook.AnimationEndpointLocal = new Vector3(2 * (i - 1), -2, 0);
+            hook.MidPointLocal = new Vector3(2 * i - 1, 4, 0);
+            hook.AnimationEndpointLocal = new Vector3(4 * i - 2, -2, 0);
             anim.Hooks.Add(hook);
         }
         return root;
