@@ -13,12 +13,13 @@ public static class Match
         Host.Reset();
         var gc = Scene.Build(players.Split(','), opponents.Split(','), endless);
         Until(() => gc.GameStart, 400);
-        Frames(110);
         if (aiOff)
         {
+            // F1 as the round starts, before side two's tree has done more than hold J.
             Play.Line("F1 1");
-            Play.Line("J 1");
+            Host.KeyUp(KeyCode.J);
         }
+        Frames(110);
         return gc;
     }
 
