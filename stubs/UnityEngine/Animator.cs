@@ -28,8 +28,6 @@ namespace UnityEngine
         internal string name;
         public float normalizedTime;
         public float length;
-
-        public bool IsName(string name) => this.name == name;
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
@@ -95,7 +93,6 @@ namespace UnityEngine
         float m_PendingTime;
         Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
         Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-        Dictionary<string, int> m_Ints = new Dictionary<string, int>();
         HashSet<string> m_Triggers = new HashSet<string>();
         Dictionary<AnimatorState, List<StateMachineBehaviour>> m_Behaviours = new Dictionary<AnimatorState, List<StateMachineBehaviour>>();
 
@@ -119,10 +116,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => m_Floats[name] = value;
 
-        public float GetFloat(string name) => m_Floats.TryGetValue(name, out float v) ? v : 0;
-
-        public void SetInteger(string name, int value) => m_Ints[name] = value;
-
         public void SetTrigger(string name) => m_Triggers.Add(name);
 
         public void ResetTrigger(string name) => m_Triggers.Remove(name);
@@ -131,8 +124,6 @@ namespace UnityEngine
         {
             return m_State == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = m_State.clip } };
         }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => m_State == null ? default : Info(m_State);
 
         AnimatorStateInfo Info(AnimatorState s)
         {

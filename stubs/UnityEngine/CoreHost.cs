@@ -359,7 +359,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
         public static float deltaTime => dt;
         public static float unscaledDeltaTime => 0.02f;
-        public static float fixedDeltaTime => 0.02f;
         public static float time => (float)now;
         public static float unscaledTime => (float)unscaledNow;
         public static int frameCount { get; private set; }

@@ -33,11 +33,6 @@ namespace UnityEngine
             Console.WriteLine("Warning: " + message);
         }
 
-        public static void LogError(object message)
-        {
-            Console.WriteLine("Error: " + message);
-        }
-
         public static void LogException(Exception exception)
         {
             Console.WriteLine("Exception: " + exception.GetType().Name + ": " + exception.Message + Environment.NewLine + exception.StackTrace);

@@ -300,11 +300,6 @@ namespace UnityEngine
             get { return m_Enabled; }
             set { m_Enabled = value; }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && go.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour

@@ -21,12 +21,6 @@ namespace UnityEngine
             set { lp = value; }
         }
 
-        public Quaternion localRotation
-        {
-            get { return lr; }
-            set { lr = value; }
-        }
-
         public Vector3 localScale
         {
             get { return ls; }
@@ -166,11 +160,6 @@ namespace UnityEngine
                 p = par.InverseTransformPoint(p);
             }
             return Div(Quaternion.Inverse(lr) * (p - lp), ls);
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
         }
 
         static Vector3 Div(Vector3 a, Vector3 b)

@@ -37,8 +37,6 @@ namespace UnityEngine.Events
             m_PersistentCalls.Add(new PersistentCall { target = target, methodName = method, mode = mode, stringArgument = stringArg });
         }
 
-        public void RemoveAllListeners() => m_Calls = null;
-
         protected void AddCall(Delegate call) => m_Calls = Delegate.Combine(m_Calls, call);
 
         protected void RemoveCall(Delegate call) => m_Calls = Delegate.Remove(m_Calls, call);

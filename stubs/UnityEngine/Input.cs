@@ -44,8 +44,6 @@ namespace UnityEngine
             return axisName == "Horizontal" ? Axis(KeyCode.A, KeyCode.D) : axisName == "MyHorizontal" ? Axis(KeyCode.J, KeyCode.L) : 0;
         }
 
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
-
         static float Axis(KeyCode minus, KeyCode plus) => (GetKey(plus) ? 1 : 0) - (GetKey(minus) ? 1 : 0);
     }
 

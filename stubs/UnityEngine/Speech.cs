@@ -56,8 +56,6 @@ namespace UnityEngine.Windows.Speech
             s_All.Add(this);
         }
 
-        public IEnumerable<string> Keywords => m_Keywords;
-
         public override void Dispose()
         {
             base.Dispose();
