@@ -105,6 +105,18 @@ public static class Fighters
         return new object[] { name, keys, length, damage, items };
     }
 
+    // Fighters without their own dash on these keys get Skill_Mod's common one.
+    static readonly object[][] Basics =
+    {
+        Row("闪避向前", "D D", 0.5f, 0, "OnInputBeginAttackExtra>闪避向前"),
+        Row("急退", "A A", 0.5f, 0, "OnInputBeginAttackExtra>急退"),
+    };
+
+    static IEnumerable<object[]> Rows(string fighter)
+    {
+        return Table[fighter].Concat(Basics.Where(b => !Table[fighter].Any(r => (string)r[1] == (string)b[1])));
+    }
+
     public static GameObject Build(string fighter)
     {
         var root = Host.Prefab(fighter);
@@ -130,14 +142,7 @@ public static class Fighters
         me.AttackPos = attackPos.transform;
         me.BodyCenter = bodyCenter.transform;
         me.NoRotateObj = new List<Transform>();
-        me.ActionList = Table[fighter].Select(Move).ToList();
-        foreach (var basic in new[] { new[] { "闪避向前", "D D" }, new[] { "急退", "A A" } })
-        {
-            if (!me.ActionList.Any(m => string.Join("", m.Attackdata_.KeyList) == basic[1].Replace(" ", "")))
-            {
-                me.ActionList.Add(Move(Row(basic[0], basic[1], 0.5f, 0, "OnInputBeginAttackExtra>" + basic[0])));
-            }
-        }
+        me.ActionList = Rows(fighter).Select(row => Move(skill, row)).ToList();
         me.AllSpeech = new List<Speech>();
         if (Voice.TryGetValue(fighter, out var voice))
         {
@@ -183,7 +188,8 @@ public static class Fighters
         return child;
     }
 
-    static MyEvent Move(object[] row)
+    // Persistent calls are wired on the prefab, so Instantiate points them at the copy's Skill_Mod.
+    static MyEvent Move(Skill_Mod skill, object[] row)
     {
         var m = new MyEvent { Name_ = (string)row[0], Attackdata_ = new AttackData() };
         m.Attackdata_.Damage = (float)row[3];
@@ -191,19 +197,14 @@ public static class Fighters
         m.Attackdata_.AttackFx = (float)row[3] > 0 ? new List<string> { "TargetHitExplosion" } : new List<string>();
         m.Attackdata_.KeyList = ((string)row[1]).Split(' ', System.StringSplitOptions.RemoveEmptyEntries)
             .Select(k => (MyKeyCode)System.Enum.Parse(typeof(MyKeyCode), k)).ToList();
-        return m;
-    }
-
-    // Persistent calls are wired on the prefab, so Instantiate points them at the copy's Skill_Mod.
-    static void Wire(GameObject root, MyEvent m, string[] items)
-    {
-        foreach (var item in items.Where(i => i.Contains('>') && !i.Contains("->")))
+        foreach (var item in ((string[])row[4]).Where(i => i.Contains('>') && !i.Contains("->")))
         {
             var own = item.Contains(">>");
             var parts = item.Split('>', System.StringSplitOptions.RemoveEmptyEntries);
             var evt = (UnityEventBase)typeof(MyEvent).GetField(parts[0]).GetValue(m);
-            evt.AddPersistentCall(root.GetComponent<Skill_Mod>(), parts[1], own ? PersistentListenerMode.EventDefined : PersistentListenerMode.Void);
+            evt.AddPersistentCall(skill, parts[1], own ? PersistentListenerMode.EventDefined : PersistentListenerMode.Void);
         }
+        return m;
     }
 
     static RuntimeAnimatorController Controller(string fighter)
@@ -224,8 +225,7 @@ public static class Fighters
         {
             c.GetState("击飞").AddEvent(0, "矿工_受击");
         }
-        var basics = new[] { Row("闪避向前", "", 0.5f, 0), Row("急退", "", 0.5f, 0) };
-        foreach (var row in Table[fighter].Concat(basics.Where(b => !Table[fighter].Any(r => (string)r[0] == (string)b[0]))))
+        foreach (var row in Rows(fighter))
         {
             var items = (string[])row[4];
             var name = (string)row[0];
@@ -248,14 +248,9 @@ public static class Fighters
         return c;
     }
 
-    // Each fighter's own parts (钩子, 巨脚, 高坚果) and the persistent calls of its rows.
+    // Each fighter's own parts (钩子, 巨脚, 高坚果).
     static void Parts(string fighter, GameObject root, Player_Base me)
     {
-        for (var i = 0; i < me.ActionList.Count; i++)
-        {
-            var row = Table[fighter].FirstOrDefault(r => (string)r[0] == me.ActionList[i].Name_);
-            Wire(root, me.ActionList[i], row == null ? new[] { "OnInputBeginAttackExtra>" + me.ActionList[i].Name_ } : (string[])row[4]);
-        }
         if (fighter == "巨脚")
         {
             var feet = root.AddComponent<巨脚>();

@@ -18,25 +18,22 @@ public static class MyTools
     }
     public static Tweener 抛物线(Vector3 start, Vector3 control, Vector3 end, float time, Transform obj, Skill_Mod.OnDotweenRunning JudgeStop = null)
     {
-        float t = 0;
-        Tweener tweener = null;
-        tweener = DOTween.To(() => t, x =>
-        {
-            t = x;
-            obj.position = GetBezierPoint(t, start, control, end);
-        }, 1, time).SetEase(Ease.Linear);
-        tweener.OnUpdate(() => JudgeStop?.Invoke(tweener));
-        return tweener;
+        return 沿曲线(t => GetBezierPoint(t, start, control, end), time, obj, JudgeStop);
     }
     // The target may move: the curve's end and its control point (halfway to the end) follow it.
     public static Tweener 抛物线(Vector3 start, Transform target, float time, Transform obj, Skill_Mod.OnDotweenRunning JudgeStop)
+    {
+        return 沿曲线(t => GetBezierPoint(t, start, GetBetweenPoint(start, target.position, 0.5f), target.position), time, obj, JudgeStop);
+    }
+    // Moves obj to point(t) as t goes linearly from 0 to 1, calling JudgeStop on every update.
+    private static Tweener 沿曲线(System.Func<float, Vector3> point, float time, Transform obj, Skill_Mod.OnDotweenRunning JudgeStop)
     {
         float t = 0;
         Tweener tweener = null;
         tweener = DOTween.To(() => t, x =>
         {
             t = x;
-            obj.position = GetBezierPoint(t, start, GetBetweenPoint(start, target.position, 0.5f), target.position);
+            obj.position = point(t);
         }, 1, time).SetEase(Ease.Linear);
         tweener.OnUpdate(() => JudgeStop?.Invoke(tweener));
         return tweener;
