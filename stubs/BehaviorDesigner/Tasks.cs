@@ -58,16 +58,10 @@ namespace BehaviorDesigner.Runtime.Tasks
         }
     }
 
-    // Behavior Designer's Float Comparison conditional (only the operation the trees here use).
+    // Behavior Designer's Float Comparison conditional, with the one operation the trees here use: less than.
     [Serializable]
     public class FloatComparison : Conditional
     {
-        public enum Operation
-        {
-            LessThan
-        }
-
-        public Operation operation;
         public SharedFloat float1;
         public SharedFloat float2;
 

@@ -54,21 +54,6 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Host.Clone(original, null, false, default, default);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Host.Clone(original, parent, false, default, default);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Host.Clone(original, null, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Host.Clone(original, null, false, default, default);
@@ -184,11 +169,6 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type)
-        {
-            return components.Find(c => type.IsInstanceOfType(c));
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -200,20 +180,6 @@ namespace UnityEngine
                 }
             }
             return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            if (!activeInHierarchy)
-            {
-                return default;
-            }
-            T found = GetComponent<T>();
-            for (int i = 0; found == null && i < transform.kids.Count; i++)
-            {
-                found = transform.kids[i].gameObject.GetComponentInChildren<T>();
-            }
-            return found;
         }
 
         public T AddComponent<T>() where T : Component
@@ -273,21 +239,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return go.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return go.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return go.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return go.GetComponentInChildren<T>();
         }
     }
 

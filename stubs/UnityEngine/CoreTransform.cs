@@ -77,16 +77,6 @@ namespace UnityEngine
             get { return rotation * Vector3.up; }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
         public Transform GetChild(int index)
         {
             return kids[index];

@@ -39,8 +39,6 @@ namespace UnityEngine.Events
 
         protected void AddCall(Delegate call) => m_Calls = Delegate.Combine(m_Calls, call);
 
-        protected void RemoveCall(Delegate call) => m_Calls = Delegate.Remove(m_Calls, call);
-
         protected Delegate Calls => m_Calls;
 
         protected void InvokePersistent(object[] args)
@@ -63,8 +61,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) => AddCall(call);
 
-        public void RemoveListener(UnityAction call) => RemoveCall(call);
-
         public void Invoke()
         {
             InvokePersistent(new object[0]);
@@ -77,8 +73,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) => AddCall(call);
 
-        public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
-
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
@@ -90,8 +84,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) => AddCall(call);
-
-        public void RemoveListener(UnityAction<T0, T1> call) => RemoveCall(call);
 
         public void Invoke(T0 arg0, T1 arg1)
         {

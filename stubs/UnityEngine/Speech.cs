@@ -34,8 +34,6 @@ namespace UnityEngine.Windows.Speech
 
         public void Start() => IsRunning = true;
 
-        public void Stop() => IsRunning = false;
-
         public virtual void Dispose() => IsRunning = false;
 
         internal void Raise(string text) => OnPhraseRecognized?.Invoke(new PhraseRecognizedEventArgs(text, ConfidenceLevel.High));
@@ -46,11 +44,7 @@ namespace UnityEngine.Windows.Speech
         static List<KeywordRecognizer> s_All = new List<KeywordRecognizer>();
         string[] m_Keywords;
 
-        public KeywordRecognizer(string[] keywords) : this(keywords, ConfidenceLevel.Medium)
-        {
-        }
-
-        public KeywordRecognizer(string[] keywords, ConfidenceLevel minimumConfidence)
+        public KeywordRecognizer(string[] keywords)
         {
             m_Keywords = (string[])keywords.Clone();
             s_All.Add(this);
