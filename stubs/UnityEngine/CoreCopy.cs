@@ -45,7 +45,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name) { layer = src.layer, tag = src.tag, active = src.active };
+            var go = new GameObject(src.name) { layer = src.layer, active = src.active };
             Transform s = src.transform, t = go.transform;
             t.lp = s.lp;
             t.lr = s.lr;

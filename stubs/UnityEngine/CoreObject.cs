@@ -99,7 +99,6 @@ namespace UnityEngine
         internal bool active = true;
 
         public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
         public Transform transform { get; }
 
         public GameObject() : this("New Game Object")
@@ -228,12 +227,6 @@ namespace UnityEngine
         {
             get { return go.name; }
             set { go.name = value; }
-        }
-
-        public string tag
-        {
-            get { return go.tag; }
-            set { go.tag = value; }
         }
 
         public T GetComponent<T>()
