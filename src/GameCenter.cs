@@ -33,7 +33,8 @@ public class GameCenter : MonoBehaviour
         index++;
         // Wraps back to 0 after the last entry, so the pool must not be empty.
         if (index > 残影.Count - 1) index = 0;
-        残影[index].GetComponent<SpriteRenderer>().DOFade(1, 0).OnComplete(() => 残影[index].GetComponent<SpriteRenderer>().DOFade(0, 0.8f));
+        var 这个残影 = 残影[index];
+        这个残影.GetComponent<SpriteRenderer>().DOFade(1, 0).OnComplete(() => 这个残影.GetComponent<SpriteRenderer>().DOFade(0, 0.8f));
         // A negative flipX mirrors the sprite; zero or a positive value shows it unmirrored.
         if (flipX < 0) 残影[index].GetComponent<SpriteRenderer>().flipX = true;
         else 残影[index].GetComponent<SpriteRenderer>().flipX = false;
@@ -176,17 +177,17 @@ public class GameCenter : MonoBehaviour
         InitAction();
     }
     /// <summary>
-    /// Called after a KO: a side whose fighter object is already gone gives the round to the other
-    /// side. If both are gone, both sides score.
+    /// Called after a KO: a side whose fighter has no health left gives the round to the other
+    /// side. If both have none, both sides score.
     /// </summary>
     public void AddScore()
     {
-        if (OnlinePlayer1 == null)
+        if (OnlinePlayer1Player_Base.CurrentHealth <= 0)
         {
             ScorePlayer2++;
             ScorePlayer2UI.AddWinTimes();
         }
-        if (OnlinePlayer2 == null)
+        if (OnlinePlayer2Player_Base.CurrentHealth <= 0)
         {
             ScorePlayer1++;
             ScorePlayer1UI.AddWinTimes();
@@ -227,14 +228,14 @@ public class GameCenter : MonoBehaviour
             GameOver = false;
             DarkBack.DOFade(1, 0.3f);
         }) .AppendInterval(0.4f).AppendCallback(()=> {
-            // The player wins when side two's queue is empty and fighter one still exists. If side
-            // one's queue is empty instead, the game returns to the Offline scene. Otherwise the
-            // next fighters are spawned.
-            if (PlayerOrder2queue.Count <= 0&&OnlinePlayer1!=null)
+            // The player wins when side two has lost its last fighter. If side one has lost its
+            // last instead, the game returns to the Offline scene. Otherwise the next fighters are
+            // spawned.
+            if (PlayerOrder2queue.Count <= 0&&OnlinePlayer2Player_Base.CurrentHealth<=0)
             {
                 youwin.gameObject.SetActive(true);
             }
-            else if(!(PlayerOrder1queue.Count > 0))
+            else if(!(PlayerOrder1queue.Count > 0)&&OnlinePlayer1Player_Base.CurrentHealth<=0)
             {
                 SceneManager.LoadScene("Offline");
             }

@@ -56,6 +56,17 @@ public class FightersOneTests
         Assert.Equal("出牌", Match.State(One));
     }
 
+    [Fact]
+    public void 两边同时急进残影都淡出()
+    {
+        var gc = Begin("卡牌", "卡牌", 8);
+        Match.Keys("D J 1", "- 2", "D J 1", "- 5");
+        Assert.Equal("急进", Match.State(One));
+        Assert.Equal("急进", Match.State(Two));
+        Match.Frames(60);
+        Assert.All(gc.残影, o => Assert.Equal(0, o.GetComponent<SpriteRenderer>().color.a));
+    }
+
     // Each hand and its flight, reached as 卡牌_出牌 reaches them; cards hit through 单张.OnTriggerEnter2D.
     [Theory]
     [InlineData(1, 1)]

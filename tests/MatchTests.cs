@@ -180,15 +180,17 @@ public class MatchTests
     }
 
     [Fact]
-    public void KnockOutBringsTheNextOpponentThenYouWin()
+    public void KnockOutScoresBringsTheNextOpponentThenYouWin()
     {
-        var gc = Start();
+        var gc = Start("卡牌");
         var first = Two;
         Two.CurrentHealth = 5;
         Match.Gap(1.5f);
         Match.Keys("G 1");
         Match.Until(() => gc.GameOver, 20);
         Assert.False(gc.GameStart);
+        Assert.Equal(1, gc.ScorePlayer1);
+        Assert.Equal("1", gc.ScorePlayer1UI.分数.text);
         Assert.Equal("击飞", Match.State(first));
         Match.Frames(70);
         Assert.Equal(One.transform.position + new Vector3(0, 6, 0), gc.Winner.transform.position);
@@ -206,14 +208,24 @@ public class MatchTests
     }
 
     [Fact]
-    public void LosingTheLastFighterLoadsOffline()
+    public void LosingBringsTheNextFighterThenTheLastLoadsOffline()
     {
-        Start("卡牌");
+        var gc = Match.Start("卡牌,巨脚", "高坚果");
+        Match.Until(() => !Two.State_Attack, 60);
+        One.CurrentHealth = 5;
+        Match.Gap(1.5f);
+        Match.Keys("Insert 1");
+        Match.Until(() => gc.GameOver, 20);
+        Assert.Equal(1, gc.ScorePlayer2);
+        Match.Until(() => gc.GameStart, 500);
+        Match.Keys("F1 1", "J 1", "- 60");
+        Assert.Equal("巨脚(Clone)", gc.OnlinePlayer1.name);
         One.CurrentHealth = 5;
         Match.Gap(1.5f);
         Match.Keys("Insert 1");
         Match.Until(() => Host.Stopped, 300);
         Assert.Equal("scene Offline", Host.StopReason);
+        Assert.False(gc.youwin.gameObject.activeSelf);
     }
 
     [Fact]
