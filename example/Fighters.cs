@@ -100,6 +100,20 @@ public static class Fighters
         ["火神"] = new[] { "火神", "大招_火神大招" },
     };
 
+    // The opponent tree's near move (BTAI.CloseSkill) and, where there is one, its far move (BTAI.FarSkill).
+    static readonly Dictionary<string, string[]> Skills = new Dictionary<string, string[]>
+    {
+        ["卡牌"] = new[] { "攻击", "出牌" },
+        ["巨脚"] = new[] { "攻击", "陨石" },
+        ["花露水"] = new[] { "直线攻击" },
+        ["高坚果"] = new[] { "攻击" },
+        ["矿工"] = new[] { "伸钩" },
+        ["激光鱼"] = new[] { "往前顶", "射激光" },
+        ["七枷社"] = new[] { "攻击" },
+        ["八神"] = new[] { "暗勾手", "暗勾手" },
+        ["火神"] = new[] { "火焰" },
+    };
+
     static object[] Row(string name, string keys, float length, float damage, params string[] items)
     {
         return new object[] { name, keys, length, damage, items };
@@ -160,24 +174,44 @@ public static class Fighters
         tree.AddTask(new GameStart { Myself = new SharedGameObject { Name = "Myself" } });
         tree.AddTask(new GetDistance { NowDistance = new SharedFloat { Name = "NowDistance" } });
         tree.AddTask(Invoke("Forward"));
+        tree.AddTask(new JudgeCanAttack());
+        tree.AddTask(new CDOver());
+        // Up close the J key and the near move; from afar the ranged move, for a fighter that has one.
+        var near = new Sequence();
         if (fighter != "花露水")
         {
             // Walk in before attacking; 花露水's 直线攻击 is a long lunge that hits from where it stands.
-            tree.AddTask(new FloatComparison { float1 = new SharedFloat { Name = "NowDistance" }, float2 = 2.5f });
+            near.children.Add(Distance(FloatComparison.Operation.LessThan, 2.5f));
         }
-        tree.AddTask(new JudgeCanAttack());
         if (fighter == "矿工")
         {
-            tree.AddTask(new 判断角度());
+            near.children.Add(new 判断角度());
         }
-        tree.AddTask(Invoke("J_Key_Down"));
+        near.children.Add(Invoke("J_Key_Down"));
+        near.children.Add(Invoke("CloseSkill", Skills[fighter][0]));
+        var choice = new Selector();
+        choice.children.Add(near);
+        if (Skills[fighter].Length > 1)
+        {
+            // Far is past 14: the sides fly in from 30 apart and land 10 apart, and a ranged hit pushes about 3 more.
+            var far = new Sequence();
+            far.children.Add(Distance(FloatComparison.Operation.GreaterThan, 14));
+            far.children.Add(Invoke("FarSkill", Skills[fighter][1]));
+            choice.children.Add(far);
+        }
+        tree.AddTask(choice);
         Parts(fighter, root, me);
         return root;
     }
 
-    static Task Invoke(string method)
+    static Task Invoke(string method, string argument = "")
     {
-        return new InvokeMethod { componentName = "BTAI", methodName = method };
+        return new InvokeMethod { componentName = "BTAI", methodName = method, stringArgument = argument };
+    }
+
+    static Task Distance(FloatComparison.Operation operation, float value)
+    {
+        return new FloatComparison { operation = operation, float1 = new SharedFloat { Name = "NowDistance" }, float2 = value };
     }
 
     static GameObject Child(GameObject parent, string name, Vector3 local)

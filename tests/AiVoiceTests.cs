@@ -12,15 +12,20 @@ public class AiVoiceTests
     }
 
     [Fact]
-    public void TreeWalksSideTwoToIdleSideOneAndHitsIt()
+    public void TreeEntersTheFarMoveFromAfarThenWalksInToTheNearMove()
     {
-        Match.Start("卡牌", "巨脚", aiOff: false);
-        Match.Frames(20);
+        Match.Start("卡牌", "激光鱼", aiOff: false);
+        Match.Until(() => Match.State(Match.Two) == "walk", 100);
+        Match.Gap(15);
+        Match.Until(() => Match.State(Match.Two) == "射激光", 5);
+        Match.Gap(5);
+        Match.Until(() => Match.State(Match.Two) == "walk", 100);
+        Match.Frames(2);
         Assert.True(Input.GetKey(KeyCode.J));
-        Assert.Equal("walk", Match.State(Match.Two));
-        Assert.Equal(100, Match.One.CurrentHealth);
-        Match.Until(() => Match.One.CurrentHealth < 100, 300);
-        Assert.InRange(Match.Two.transform.position.x - Match.One.transform.position.x, 0, 3);
+        var hp = Match.One.CurrentHealth;
+        Match.Until(() => Match.State(Match.Two) == "往前顶", 400);
+        Assert.InRange(Match.Two.transform.position.x - Match.One.transform.position.x, 0, 2.5f);
+        Match.Until(() => Match.One.CurrentHealth < hp, 30);
     }
 
     [Fact]

@@ -38,22 +38,30 @@ namespace BehaviorDesigner.Runtime
         {
             foreach (Task task in tasks)
             {
-                task.gameObject = gameObject;
-                task.transform = transform;
-                foreach (FieldInfo field in task.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                {
-                    if (field.GetValue(task) is SharedVariable own && !string.IsNullOrEmpty(own.Name))
-                    {
-                        SharedVariable shared = GetVariable(own.Name);
-                        if (shared == null)
-                            variables.Add(own);
-                        else if (field.FieldType.IsInstanceOfType(shared))
-                            field.SetValue(task, shared);
-                    }
-                }
+                Bind(task);
                 if (task.OnUpdate() != TaskStatus.Success)
                     break;
             }
+        }
+
+        // Gives a task (and a composite's children) this tree's object and its shared variables.
+        void Bind(Task task)
+        {
+            task.gameObject = gameObject;
+            task.transform = transform;
+            foreach (FieldInfo field in task.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (field.GetValue(task) is SharedVariable own && !string.IsNullOrEmpty(own.Name))
+                {
+                    SharedVariable shared = GetVariable(own.Name);
+                    if (shared == null)
+                        variables.Add(own);
+                    else if (field.FieldType.IsInstanceOfType(shared))
+                        field.SetValue(task, shared);
+                }
+            }
+            if (task is Composite composite)
+                composite.children.ForEach(Bind);
         }
     }
 
