@@ -28,13 +28,13 @@ public static class Fighters
             Row("攻击", "J", 0.5f, 10, "0.25 攻击对方_Event"),
             Row("陨石", "U", 0.8f, 0, "0.2 巨脚_抛出陨石"),
             Row("煤气罐", "I", 0.6f, 0, "0.2 投射_扔煤气罐"),
-            Row("跳扔", "Fly U", 1.0f, 0, "0.1 投射_跳扔煤气罐"),
+            Row("跳扔", "Fly U", 1.1f, 0, "0 停止跳跃", "0.1 投射_跳扔煤气罐", "1.1 跳跃结束"),
         },
         ["花露水"] = new[]
         {
             Row("直线攻击", "J", 0.9f, 8, "0.05 花露水_直线攻击", "0.6 攻击对方_Event"),
             Row("喷洒", "U", 1.0f, 0, "0.05 花露水_喷洒"),
-            Row("跳攻", "Fly J", 1.2f, 0, "0.05 花露水_跳攻"),
+            Row("跳攻", "Fly J", 2.05f, 0, "0.05 花露水_跳攻"),
             Row("喷水", "I", 5.0f, 0, "0.05 花露水_花露水喷水"),
             Row("突进", "D D", 0.8f, 6, "OnInputBeginAttackExtra>花露水_突进", "0 花露水_突进无敌", "0.4 攻击对方_Event"),
         },
@@ -59,7 +59,7 @@ public static class Fighters
             Row("嘴攻", "K", 0.6f, 8, "0.05 激光鱼_嘴攻", "0.3 攻击对方_Event"),
             Row("往前顶", "I", 0.7f, 8, "0.05 激光鱼_往前顶", "0.35 攻击对方_Event"),
             Row("滑铲", "D D", 0.5f, 6, "OnInputBeginAttackExtra>激光鱼_闪避向前", "0.25 攻击对方_Event"),
-            Row("激光雨", "", 1.0f, 12, "0 激光鱼_激光雨", "连招->激光雨下落"),
+            Row("激光雨", "", 1.0f, 12, "0 激光鱼_激光雨", "OnOverAnimationAnimatorExtra>>空操作", "连招->激光雨下落"),
             Row("激光雨下落", "", 1.0f, 12, "loop", "0.5 攻击对方_Event", "连招->walk"),
         },
         ["七枷社"] = new[]
@@ -78,7 +78,7 @@ public static class Fighters
             Row("葵花2", "", 0.5f, 6, "0 八神_葵花2位移", "0.25 攻击对方_Event", "连招->葵花3"),
             Row("葵花3", "", 0.5f, 8, "0.25 攻击对方_Event"),
             Row("八稚女开始", "", 0.6f, 0, "0 八稚女向前位移"),
-            Row("八稚女", "", 2.0f, 5, "0 锁定对手", "0.4 攻击对方_Event", "0.8 攻击对方_Event", "1.2 攻击对方_Event", "1.8 取消锁定"),
+            Row("八稚女", "", 2.0f, 5, "0 通用_正在攻击", "0 锁定对手", "0.4 攻击对方_Event", "0.8 攻击对方_Event", "1.2 攻击对方_Event", "1.8 取消锁定"),
         },
         ["火神"] = new[]
         {
@@ -224,6 +224,7 @@ public static class Fighters
         if (fighter == "矿工")
         {
             c.GetState("击飞").AddEvent(0, "矿工_受击");
+            c.GetState("起身").AddEvent(0.3f, "复位");
         }
         foreach (var row in Rows(fighter))
         {
@@ -263,6 +264,11 @@ public static class Fighters
             // Tall enough to reach a standing opponent from 喷水's glide, 2.7 above the ground.
             me.AttackArea = new Vector2(2, 4);
             me.ActionList.ForEach(m => m.Attackdata_.AttackArea = me.AttackArea);
+        }
+        if (fighter == "激光鱼")
+        {
+            // The rain reaches the ground from the top of the leap (AttackPos 5.5 above the ground).
+            me.ActionList.Find(m => m.Name_ == "激光雨下落").Attackdata_.AttackArea = new Vector2(2, 12);
         }
         if (fighter == "高坚果")
         {

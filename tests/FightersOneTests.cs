@@ -274,4 +274,25 @@ public class FightersOneTests
             Assert.Equal(name, look.CurrentState);
         }
     }
+
+    [Fact]
+    public void 巨脚跳扔在抛物线之后落地()
+    {
+        Begin("巨脚", "花露水", 4);
+        Match.Keys("Space 5", "T 1");
+        Match.Until(() => Match.State(One) == "walk", 80);
+        Match.Frames(20);
+        Assert.Equal(-3.92f, One.transform.position.y, 2);
+    }
+
+    // A ground G before 跳攻 is over does not start a second splash on the lying opponent.
+    [Fact]
+    public void 花露水跳攻只落一次水()
+    {
+        Begin("花露水", "高坚果", 3);
+        Match.Keys("Space 10", "G 1");
+        Match.Until(() => Match.State(Two) == "击飞", 80);
+        Match.Keys("G 1", "- 70");
+        Assert.Equal(90, Two.CurrentHealth, 0);
+    }
 }

@@ -302,4 +302,54 @@ public class FightersTwoTests
         Match.Frames(8);
         Assert.Equal(Color.white, two.MyRender.color);
     }
+
+    [Fact]
+    public void 矿工_GetsUpOnTheGroundAfterHisOwnLaunch()
+    {
+        Start("矿工", "火神");
+        Match.Gap(2);
+        Match.Keys("End 1");
+        Match.Until(() => Match.State(Match.One) == "倒地", 80);
+        Match.Keys("- 5", "D 1", "- 20");
+        Assert.Equal("walk", Match.State(Match.One));
+        Assert.Equal(Ground, Match.One.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void 激光鱼_LaserRainLeapKeepsItsFlags()
+    {
+        Start("激光鱼", "七枷社");
+        Match.Keys("say 咸鱼翻身");
+        Match.Until(() => Match.State(Match.One) == "激光雨下落", 30);
+        Match.Keys("- 2", "G 1", "- 1");
+        Assert.Equal("激光雨下落", Match.State(Match.One));
+        Assert.True(Match.One.State_Attack && Match.One.IsGod);
+    }
+
+    [Fact]
+    public void 激光鱼_LaserRainHitsTheOpponentUnderTheLeap()
+    {
+        Start("激光鱼", "七枷社");
+        Match.Gap(5);
+        Match.Keys("say 咸鱼翻身");
+        Match.Until(() => Match.State(Match.One) == "激光雨下落", 30);
+        Match.Until(() => Match.State(Match.One) == "walk", 60);
+        Assert.Equal(88f, Match.Two.CurrentHealth);
+    }
+
+    [Fact]
+    public void 八神_MaidenGrabHoldsTheOpponentOnlyUntilItsUnlock()
+    {
+        Start("八神", "七枷社");
+        var one = Match.One;
+        Match.Gap(5);
+        Match.Keys("say 八稚女");
+        Match.Until(() => Match.State(one) == "八稚女", 30);
+        Match.Keys("- 2", "G 1", "- 1");
+        Assert.Equal("八稚女", Match.State(one));
+        Match.Until(() => Match.State(one) == "walk", 110);
+        Match.Gap(5);
+        Match.Frames(2);
+        Assert.Equal(one.transform.position.x + 5, Match.Two.transform.position.x, 2);
+    }
 }
