@@ -38,12 +38,14 @@ public class Projectile : MonoBehaviour
         bool over = false;
         float t = 0;
         Tweener tweener = null;
-        // The callback runs once, on the first hit or when the time is up; then the tween is killed.
+        // The callback (without one, the object's removal) runs once, on the first hit or when the time is up;
+        // then the tween is killed.
         void 结束()
         {
             if (over) return;
             over = true;
-            callback?.Invoke();
+            if (callback != null) callback.Invoke();
+            else Destroy(gameObject);
             tweener.Kill();
         }
         tweener = DOTween.To(() => t, x => t = x, 1, lifetime > 0 ? lifetime : LifeTime).SetEase(Ease.Linear);

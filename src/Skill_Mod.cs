@@ -377,7 +377,7 @@ public class Skill_Mod : MonoBehaviour
     public void 高坚果_变大()
     {
         print("变大");
-        transform.DOScale(transform.localScale + new Vector3(1f, 1f, 1f), 0.8f).SetEase(Ease.OutBounce);
+        transform.DOScale(transform.localScale + new Vector3(Myself.FaceDirection, 1f, 1f), 0.8f).SetEase(Ease.OutBounce);
     }
     public void 矿工_判断是否正在大招()
     {

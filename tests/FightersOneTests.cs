@@ -295,4 +295,12 @@ public class FightersOneTests
         Match.Keys("G 1", "- 70");
         Assert.Equal(90, Two.CurrentHealth, 0);
     }
+
+    [Fact]
+    public void 高坚果朝左变大()
+    {
+        Begin("卡牌", "高坚果", 3);
+        Match.Keys("End 1", "- 45");
+        Assert.Equal(-2, Two.transform.localScale.x, 2);
+    }
 }

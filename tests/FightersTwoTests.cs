@@ -338,6 +338,14 @@ public class FightersTwoTests
     }
 
     [Fact]
+    public void 激光鱼_SpentBulletIsRemoved()
+    {
+        Start("激光鱼", "七枷社");
+        Match.Keys("G 1");
+        Assert.False(Spawned("bullet", 60)[0]);
+    }
+
+    [Fact]
     public void 八神_MaidenGrabHoldsTheOpponentOnlyUntilItsUnlock()
     {
         Start("八神", "七枷社");
