@@ -283,7 +283,7 @@ public static class Fighters
         return c;
     }
 
-    // Each fighter's own parts (钩子, 巨脚, 高坚果).
+    // Each fighter's own parts (钩子, 巨脚, 高坚果) and hit boxes.
     static void Parts(string fighter, GameObject root, Player_Base me)
     {
         if (fighter == "巨脚")

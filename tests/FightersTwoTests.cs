@@ -316,23 +316,15 @@ public class FightersTwoTests
     }
 
     [Fact]
-    public void 激光鱼_LaserRainLeapKeepsItsFlags()
-    {
-        Start("激光鱼", "七枷社");
-        Match.Keys("say 咸鱼翻身");
-        Match.Until(() => Match.State(Match.One) == "激光雨下落", 30);
-        Match.Keys("- 2", "G 1", "- 1");
-        Assert.Equal("激光雨下落", Match.State(Match.One));
-        Assert.True(Match.One.State_Attack && Match.One.IsGod);
-    }
-
-    [Fact]
-    public void 激光鱼_LaserRainHitsTheOpponentUnderTheLeap()
+    public void 激光鱼_LaserRainLeapKeepsItsFlagsAndHitsTheOpponentUnderIt()
     {
         Start("激光鱼", "七枷社");
         Match.Gap(5);
         Match.Keys("say 咸鱼翻身");
         Match.Until(() => Match.State(Match.One) == "激光雨下落", 30);
+        Match.Keys("- 2", "G 1", "- 1");
+        Assert.Equal("激光雨下落", Match.State(Match.One));
+        Assert.True(Match.One.State_Attack && Match.One.IsGod);
         Match.Until(() => Match.State(Match.One) == "walk", 60);
         Assert.Equal(88f, Match.Two.CurrentHealth);
     }
