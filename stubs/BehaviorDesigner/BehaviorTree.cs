@@ -1,4 +1,4 @@
-// Stand-in for Behavior Designer (BehaviorDesigner.Runtime): a tree that ticks its task list as a sequence, with named shared variables.
+// Stand-in for Behavior Designer (BehaviorDesigner.Runtime): a tree that ticks its tasks as one root sequence, with named shared variables.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -9,12 +9,12 @@ namespace BehaviorDesigner.Runtime
 {
     public class BehaviorTree : MonoBehaviour
     {
-        [SerializeField] List<Task> tasks = new List<Task>();
+        [SerializeField] Sequence root = new Sequence();
         [SerializeField] List<SharedVariable> variables = new List<SharedVariable>();
 
         public void AddTask(Task task)
         {
-            tasks.Add(task);
+            root.children.Add(task);
         }
 
         public SharedVariable GetVariable(string name)
@@ -36,12 +36,8 @@ namespace BehaviorDesigner.Runtime
 
         void Update()
         {
-            foreach (Task task in tasks)
-            {
-                Bind(task);
-                if (task.OnUpdate() != TaskStatus.Success)
-                    break;
-            }
+            Bind(root);
+            root.OnUpdate();
         }
 
         // Gives a task (and a composite's children) this tree's object and its shared variables.
