@@ -86,6 +86,10 @@ public class GameCenter : MonoBehaviour
             keywordRecognizer.Start();
         }
     }
+    private void OnDestroy()
+    {
+        语音重置();
+    }
     void M_RecognitionListener(PhraseRecognizedEventArgs args)
     {
         // The recognizer only reports phrases taken from the dictionary keys, so this lookup
@@ -262,7 +266,7 @@ public class GameCenter : MonoBehaviour
                 PlayerOrder2queue.Enqueue(a.ToString());
             }
         }
-        foreach (var a in PlayerOrder2)
+        else foreach (var a in PlayerOrder2)
         {
             PlayerOrder2queue.Enqueue(a.ToString());
         }

@@ -142,8 +142,8 @@ public class 牌 : MonoBehaviour
 
             obj.transform.DOMove(new Vector2(mynowpos.x + w, 4.6f), 0.3f, false).OnComplete(() =>
             {
-                // 飞牌 is only assigned once the 0.3 second move completes, so the Show call below
-                // receives whatever 飞牌 held before, usually null on the first use.
+                // 飞牌 is only assigned once the 0.3 second move completes, so the card is shown
+                // with its own fall here.
                 飞牌 = obj.transform.DOMoveY(-10, 1).SetDelay(0.7f);
                 飞牌.OnComplete(() => obj.GetComponent<单张>().Die());
 
@@ -152,37 +152,34 @@ public class 牌 : MonoBehaviour
                     obj.transform.Rotate(pairoatte * Time.deltaTime);
                 };
 
+                obj.GetComponent<单张>().Show("LightningFloorBlueTrail", "paiboom", myself, 飞牌);
             });
-
-            obj.GetComponent<单张>().Show("LightningFloorBlueTrail", "paiboom", myself, 飞牌);
 
             w += 5;
         }
     }
     public void 飞_函数式()
     {
-        // time_ is one captured local shared by all cards, so each card's update advances the same
-        // sine phase and more cards make the wave run faster.
-        float time_ = 0;
-
-
         foreach (var obj in SpawnPais)
         {
+            // Each card keeps its own sine phase.
+            float time_ = 0;
+
             obj.transform.parent = null;
 
             obj.transform.DOScale(0.4f, 0.2f);
 
             obj.transform.DOMoveY(-2.5f, 0.2f).OnComplete(() =>
-                obj.transform.DOMoveX(obj.transform.position.x + 30 * myself.FaceDirection, 2).OnUpdate(() =>
+            {
+                飞牌 = obj.transform.DOMoveX(obj.transform.position.x + 30 * myself.FaceDirection, 2).OnUpdate(() =>
                 {
-                    // 飞牌 is never assigned in this pattern, so Show below gets the tween from an
-                    // earlier pattern or null.
                     obj.transform.Translate(new Vector3(0, Mathf.Sin(time_) / 10, 0));
                     time_ += Time.deltaTime * 10;
 
-                }).OnComplete(() => obj.GetComponent<单张>().Die()));
+                }).OnComplete(() => obj.GetComponent<单张>().Die());
 
-            obj.GetComponent<单张>().Show("SmokeWhiteTrail", "paiboom", myself, 飞牌);
+                obj.GetComponent<单张>().Show("SmokeWhiteTrail", "paiboom", myself, 飞牌);
+            });
             Delaytime += 0.2f;
             sign *= -1;
         }
@@ -200,10 +197,9 @@ public class 牌 : MonoBehaviour
 
     public void 飞_变成炸弹()
     {
-        // Integer division: 360 / Count truncates before conversion, so 7 cards give 51 degrees
-        // each, not 51.43, and the ring stays slightly open. Throws DivideByZeroException if
-        // SpawnPais is empty; it also indexes SpawnPais[0] below.
-        float width = 360 / SpawnPais.Count;
+        // The cards share the full ring evenly. SpawnPais must not be empty, as SpawnPais[0] is
+        // read below.
+        float width = 360f / SpawnPais.Count;
         int num = 0;
 
         Vector2 newscenter = MyTools.GetBetweenPoint(SpawnPais[0].transform.position, SpawnPais[SpawnPais.Count - 1].transform.position, 0.5f);
@@ -370,7 +366,8 @@ public class 牌 : MonoBehaviour
 
         pp = Instantiate(单牌, transform);
         pp.transform.localPosition = Vector3.zero;
-        Damage = Random.Range(0, 13);
+        // The single card's rank always differs from the triple's.
+        Damage = (Damage + Random.Range(1, 13)) % 13;
         pp.GetComponent<SpriteRenderer>().sprite = AllPai[Random.Range(0, 4)].pais[Damage];
         pp.transform.DOLocalMove(pp.transform.localPosition + new Vector3(delta, 0, -delta / 10), 0.3f).SetDelay(0.5f);
         pp.GetComponent<单张>().Damage = Damage * 2;

@@ -9,6 +9,7 @@ public class 中转 : MonoBehaviour
     public List<string> eddplayers = new List<string>();
     public void 压入(Stack<GameObject> players, Stack<GameObject> Opponents)
     {
+        eddplayers.Clear();
         foreach (var v in players)
         {
             eddplayers.Add(v.name);

@@ -34,9 +34,9 @@ public class 单张 : MonoBehaviour
     private Vector2 mid, end;
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // The hit is skipped for the owner, for invulnerable targets and before Show. The other
-        // collider must have Player_Base.
-        if (myself && other.gameObject.GetComponent<Player_Base>().IsGod == false && other.gameObject != myself.gameObject && canattack == true)
+        // The hit is skipped for the owner, for invulnerable targets, for colliders without
+        // Player_Base and before Show.
+        if (myself && other.gameObject.GetComponent<Player_Base>()?.IsGod == false && other.gameObject != myself.gameObject && canattack == true)
         {
             MyEvent data = new MyEvent
             {

@@ -28,16 +28,16 @@ public class StateOver : StateMachineBehaviour
 
 
 
-        // Assumes the animator object has Player_Base; event__ stays as it was on a miss, so a
-        // previous state's event may fire again.
+        // Assumes the animator object has Player_Base; event__ is cleared on a miss, so a
+        // previous state's event does not fire again.
         if (animator.GetComponent<Player_Base>().AllActions.ContainsKey(name_))
         {
             event__ = animator.GetComponent<Player_Base>().AllActions[name_];
         }
+        else event__ = null;
 
-        // event__ is a field and may be null before any match, which would throw here; the check
-        // only guards against an unnamed event.
-        if (event__.Name_ != null)
+        // The checks skip a missing or unnamed event.
+        if (event__?.Name_ != null)
             event__.OnBeginAnimationAnimatorExtra.Invoke(null, event__);
 
         #endregion
@@ -47,14 +47,14 @@ public class StateOver : StateMachineBehaviour
     override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         // Runs every frame the state is active, for whichever event was last bound on enter.
-        if (event__.Name_ != null)
+        if (event__?.Name_ != null)
             event__.OnRunningAnimationAnimatorExtra.Invoke(null, event__);
     }
 
     //当前状态执行完毕
     override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        if (event__.Name_ != null)
+        if (event__?.Name_ != null)
             event__.OnOverAnimationAnimatorExtra.Invoke(null, event__);
     }
 

@@ -105,6 +105,9 @@ public class AiVoiceTests
         Match.Start("卡牌", "巨脚");
         Match.Keys("say 出牌");
         Assert.Equal("出牌", Match.State(Match.One));
+        Object.Destroy(GameCenter.Instance.gameObject);
+        Match.Frames(1);
+        Assert.False(KeywordRecognizer.Hear("出牌"));
     }
 
     [Fact]

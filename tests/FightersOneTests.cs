@@ -90,9 +90,12 @@ public class FightersOneTests
         if (id < 5)
         {
             Match.Until(() => Two.CurrentHealth < 100, 150);
+            var hits = hand.SpawnPais.Where(c => !c.gameObject.activeSelf).ToDictionary(c => c, c => c.transform.position);
             Match.Frames(150);
             Assert.InRange(100 - Two.CurrentHealth, 1, damage);
             Assert.All(hand.SpawnPais, c => Assert.False(c && c.gameObject.activeSelf));
+            // A card that hit stops where it hit.
+            Assert.All(hits, h => Assert.Equal(h.Value, h.Key.transform.position));
             return;
         }
         Match.Until(() => Match.State(Two) == "击飞", 60);

@@ -342,6 +342,7 @@ namespace UnityEngine
             foreach (var c in go.components)
             {
                 c.destroyed = true;
+                Call(c, "OnDestroy");
             }
             foreach (var kid in go.transform.kids)
             {
