@@ -171,7 +171,7 @@ public class GameCenter : MonoBehaviour
         {
             var ZhongZhuan = GameObject.Find("中转");
             if (PlayerOrder1queue.Count > 0) PlayerOrder1queue.Clear();
-            PlayerOrder1queue = ZhongZhuan.GetComponent<中转>().Allpalyers;
+            PlayerOrder1queue = ZhongZhuan.GetComponent<中转>().AllPlayers;
             Destroy(ZhongZhuan);
         }
         // Instance is set before SpawnMap and InitAction, which run with the singleton already in

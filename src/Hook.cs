@@ -43,21 +43,21 @@ public class Hook : MonoBehaviour
         Destroy(newFx,1);
     }
 
-    public void BeginAttack(Transform EimPoint)
+    public void BeginAttack(Transform AimPoint)
     {
         IsAttack = true;
-        Skill_Mod player = EimPoint.GetComponent<Skill_Mod>() ;
+        Skill_Mod player = AimPoint.GetComponent<Skill_Mod>() ;
         Player_Base Myself = GetComponent<Player_Base>() ;
         // Each loop dashes to the target within ±1.5 in x over 0 to 0.3s, strikes, then rises 8
         // units above the endpoint in 0.1s. The loop repeats 60 times.
         sequence = DOTween.Sequence(). Append(
-            transform.DOMove(EimPoint.position + new Vector3(Random.Range(-1.5f,1.5f),0,0) ,Random.Range(0, 0.3f)).OnComplete(
+            transform.DOMove(AimPoint.position + new Vector3(Random.Range(-1.5f,1.5f),0,0) ,Random.Range(0, 0.3f)).OnComplete(
                 () => {
                 // OverAttack kills this sequence, but the rest of this callback still runs, so one
                 // last strike lands.
                 if(player.Myself.CurrentHealth <= 0 )
                 {
-                    OverAttack(EimPoint);
+                    OverAttack(AimPoint);
                 }
                 // The integer Random.Range excludes its maximum, so this yields 1 to 3.
                 player.矿工_钩子攻击(Random.Range(1,4));
@@ -70,17 +70,17 @@ public class Hook : MonoBehaviour
         ).SetLoops(60);
     }
 
-    public void OverAttack(Transform EimPoint)
+    public void OverAttack(Transform AimPoint)
     {
         // The launch sequence below is not stored, so each call to OverAttack starts another one.
         sequence.Kill();
-        Skill_Mod player = EimPoint.GetComponent<Skill_Mod>() ;
+        Skill_Mod player = AimPoint.GetComponent<Skill_Mod>() ;
         Player_Base Myself = GetComponent<Player_Base>() ;
         // Rise, pause 0.5s, dash in, then free and launch the target. Afterwards the hook retracts
         // to the parent origin and fades while the bend flattens.
         DOTween.Sequence().Append(transform.DOLocalMove(AnimationEndpointLocal + new Vector3(Random.Range(-1.5f,1.5f),8,0) ,0.1f)
         ).AppendInterval(0.5f).Append(
-            transform.DOMove(EimPoint.position + new Vector3(Random.Range(-1.5f,1.5f),0,0) ,Random.Range(0, 0.3f)).OnComplete(
+            transform.DOMove(AimPoint.position + new Vector3(Random.Range(-1.5f,1.5f),0,0) ,Random.Range(0, 0.3f)).OnComplete(
                 () => {
                 player.Myself.CantMove = false;
                 player.矿工_钩子击飞(Random.Range(1,4));

@@ -7,7 +7,7 @@ public class HookAnimation : MonoBehaviour
 {
     public List<Hook> Hooks ;
     public bool IsAttack = false;
-    private Player_Base Myselfss ;
+    private Player_Base myself ;
 
     /// <summary>
     /// Hooks strike for 5s, then launch the opponent. After 2s more, both players' states are reset
@@ -16,8 +16,8 @@ public class HookAnimation : MonoBehaviour
     public void BeginAttack(Player_Base Myself)
     {
         IsAttack = true;
-        Myselfss = Myself ;
-        Myselfss.GetComponent<Skill_Mod>().myhook.IsDazhao = true;
+        myself = Myself ;
+        myself.GetComponent<Skill_Mod>().myhook.IsDazhao = true;
         foreach(Hook X in Hooks)
         {
             X.BeginAttack(Myself.OpponentPlayer) ;
@@ -33,9 +33,9 @@ public class HookAnimation : MonoBehaviour
             () =>{
             Myself.CantMove = false;
             Myself.State_Attack = false;
-            Myselfss.MyAllSkill.myhook.IsDazhao = false;
+            myself.MyAllSkill.myhook.IsDazhao = false;
             Myself.OpponentPlayerBase.MyAllSkill.通用_解除_愣住(1);
-            Myselfss.OpponentPlayerBase.MyAllSkill.矿工攻击 = false;
+            myself.OpponentPlayerBase.MyAllSkill.矿工攻击 = false;
             Destroy(gameObject);
             }
         );
@@ -44,8 +44,8 @@ public class HookAnimation : MonoBehaviour
     private void Update()
     {
         // Follows the owner only after BeginAttack, and z always stays 4.9.
-        if(Myselfss != null)
-        transform.position = new Vector3(Myselfss.transform.position.x , Myselfss.transform.position.y , 4.9f);
+        if(myself != null)
+        transform.position = new Vector3(myself.transform.position.x , myself.transform.position.y , 4.9f);
     }
 
 }

@@ -398,7 +398,7 @@ public class Player_Base : MonoBehaviour
         {
             Skey += KeyCode.S.ToString();
         }
-        else if (IsJumping != 0)
+        else if (IsJumping != 飞行状态.站立)
         {
             Skey += MyKeyCode.Fly.ToString();
         }
@@ -1002,7 +1002,7 @@ public class Player_Base : MonoBehaviour
         }
     }
 
-    public GameObject 攻击对方_Eventttt()
+    public GameObject 攻击对方_单个()
     {
         // The current clip name on animator layer 0 is used as the key into AllActions, so an
         // action only hits when its clip name equals its MyEvent Name_.

@@ -300,7 +300,7 @@ public class Skill_Mod : MonoBehaviour
             // that growth can poison whatever it overlaps.
             DOTween.To(() => Myself.AttackArea, X => Myself.AttackArea = X, endsize, 0.4f).OnUpdate(() =>
             {
-                Myself.攻击对方_Eventttt()?.GetComponent<Skill_Mod>().AddPoison(10f);
+                Myself.攻击对方_单个()?.GetComponent<Skill_Mod>().AddPoison(10f);
             });
             myProjectile = Instantiate(GameCenter.Instance.AllPrefab["花露水喷洒"]);
             Vector3 scale = myProjectile.transform.localScale;
@@ -358,7 +358,7 @@ public class Skill_Mod : MonoBehaviour
             transform.DOMoveX(transform.position.x + 20 * Myself.FaceDirection, 4).SetEase(Ease.Linear)
             .OnUpdate(() =>
             {
-                var player = Myself.攻击对方_Eventttt();
+                var player = Myself.攻击对方_单个();
                 //只有碰撞到对手 才会开始计算中毒
                 player?.GetComponent<Skill_Mod>().AddPoison(10f);
             }).OnComplete(() =>
@@ -400,12 +400,12 @@ public class Skill_Mod : MonoBehaviour
                if (Myself.OpponentPlayer.name.Contains("巨脚")) Myself.OpponentPlayer.localScale = new Vector3(1, 1, 1);
                Myself.CantMove = true;
                Myself.State_Attack = true;
-               GameObject stargetshit = Instantiate(GameCenter.Instance.AllPrefab["TargetHitExplosion"], Myself.AttackPos.position,
+               GameObject targethit = Instantiate(GameCenter.Instance.AllPrefab["TargetHitExplosion"], Myself.AttackPos.position,
                Myself.AttackPos.rotation);
-               Destroy(stargetshit, 0.7f);
+               Destroy(targethit, 0.7f);
            }).AppendInterval(0.15f).AppendCallback(() =>
            {
-               GameObject stargetshit = Instantiate(GameCenter.Instance.AllPrefab["TargetHitExplosion"], Myself.AttackPos.position,
+               GameObject targethit = Instantiate(GameCenter.Instance.AllPrefab["TargetHitExplosion"], Myself.AttackPos.position,
                Myself.AttackPos.rotation);
                // Slow motion at 0.2 time scale. These sequences use SetUpdate(true), so they run
                // on unscaled time and still restore timeScale to 1 after 0.4 real seconds.

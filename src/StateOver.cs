@@ -7,17 +7,17 @@ public class IntoAnimation : UnityEvent<string> { }
 
 public class StateOver : StateMachineBehaviour
 {
-    private MyEvent event__;
+    private MyEvent nowEvent;
     //当前状态开始执行
     override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        string name_ = "";
+        string clipName = "";
 
         try
         {
-            // Throws when the layer has no clip playing; name_ then stays empty and the catch logs
+            // Throws when the layer has no clip playing; clipName then stays empty and the catch logs
             // the object.
-            name_ = animator.GetCurrentAnimatorClipInfo(0)[0].clip.name;
+            clipName = animator.GetCurrentAnimatorClipInfo(0)[0].clip.name;
         }
         catch (Exception)
         {
@@ -28,17 +28,17 @@ public class StateOver : StateMachineBehaviour
 
 
 
-        // Assumes the animator object has Player_Base; event__ is cleared on a miss, so a
+        // Assumes the animator object has Player_Base; nowEvent is cleared on a miss, so a
         // previous state's event does not fire again.
-        if (animator.GetComponent<Player_Base>().AllActions.ContainsKey(name_))
+        if (animator.GetComponent<Player_Base>().AllActions.ContainsKey(clipName))
         {
-            event__ = animator.GetComponent<Player_Base>().AllActions[name_];
+            nowEvent = animator.GetComponent<Player_Base>().AllActions[clipName];
         }
-        else event__ = null;
+        else nowEvent = null;
 
         // The checks skip a missing or unnamed event.
-        if (event__?.Name_ != null)
-            event__.OnBeginAnimationAnimatorExtra.Invoke(null, event__);
+        if (nowEvent?.Name_ != null)
+            nowEvent.OnBeginAnimationAnimatorExtra.Invoke(null, nowEvent);
 
         #endregion
 
@@ -47,15 +47,15 @@ public class StateOver : StateMachineBehaviour
     override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         // Runs every frame the state is active, for whichever event was last bound on enter.
-        if (event__?.Name_ != null)
-            event__.OnRunningAnimationAnimatorExtra.Invoke(null, event__);
+        if (nowEvent?.Name_ != null)
+            nowEvent.OnRunningAnimationAnimatorExtra.Invoke(null, nowEvent);
     }
 
     //当前状态执行完毕
     override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        if (event__?.Name_ != null)
-            event__.OnOverAnimationAnimatorExtra.Invoke(null, event__);
+        if (nowEvent?.Name_ != null)
+            nowEvent.OnOverAnimationAnimatorExtra.Invoke(null, nowEvent);
     }
 
 }

@@ -4,31 +4,31 @@ using UnityEngine;
 
 public class 中转 : MonoBehaviour
 {
-    public Queue<string> Allpalyers = new Queue<string>();
+    public Queue<string> AllPlayers = new Queue<string>();
     public Queue<string> AllOpponent = new Queue<string>();
-    public List<string> eddplayers = new List<string>();
+    public List<string> names = new List<string>();
     public void 压入(Stack<GameObject> players, Stack<GameObject> Opponents)
     {
-        eddplayers.Clear();
+        names.Clear();
         foreach (var v in players)
         {
-            eddplayers.Add(v.name);
+            names.Add(v.name);
         }
         // Enumerating a Stack yields the top first. Reading the list backwards queues the bottom
         // item, the first one pushed, at the front.
-        for (int i = eddplayers.Count - 1; i >= 0; i -= 1)
+        for (int i = names.Count - 1; i >= 0; i -= 1)
         {
-            Allpalyers.Enqueue(eddplayers[i]);
+            AllPlayers.Enqueue(names[i]);
         }
         // Cleared so opponents are not mixed into the player names.
-        eddplayers.Clear();
+        names.Clear();
         foreach (var v in Opponents)
         {
-            eddplayers.Add(v.name);
+            names.Add(v.name);
         }
-        for (int i = eddplayers.Count - 1; i >= 0; i -= 1)
+        for (int i = names.Count - 1; i >= 0; i -= 1)
         {
-            AllOpponent.Enqueue(eddplayers[i]);
+            AllOpponent.Enqueue(names[i]);
         }
     }
 }

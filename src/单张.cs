@@ -11,7 +11,7 @@ public class 单张 : MonoBehaviour
     private GameObject trailfx;
     public float Damage = 3;
     public bool Canattack = false;
-    private Vector3 pairoatte = new Vector3(0, 0, 2);
+    private Vector3 pairotate = new Vector3(0, 0, 2);
     /// <summary>
     /// Arms the card so it can hit, and attaches the trail effect as a child.
     /// </summary>

@@ -13,7 +13,7 @@ public class 牌 : MonoBehaviour
 
     private string attackfx = "paiboom";
 
-    private Vector3 pairoatte = new Vector3(0, 0, 2);
+    private Vector3 pairotate = new Vector3(0, 0, 2);
 
 
     public List<单张> SpawnPais = new List<单张>();
@@ -86,7 +86,7 @@ public class 牌 : MonoBehaviour
 
             飞牌.onUpdate += () =>
             {
-                obj.transform.Rotate(pairoatte*Time.deltaTime);
+                obj.transform.Rotate(pairotate*Time.deltaTime);
             };
 
             obj.GetComponent<单张>().Show("FlamethrowerSharpFire", "paiboom", myself, 飞牌);
@@ -109,7 +109,7 @@ public class 牌 : MonoBehaviour
 
             飞牌.onUpdate += () =>
             {
-                obj.transform.Rotate(pairoatte * Time.deltaTime);
+                obj.transform.Rotate(pairotate * Time.deltaTime);
             };
 
             obj.GetComponent<单张>().Show("IceFloorTrail", "paiboom", myself, 飞牌);
@@ -149,7 +149,7 @@ public class 牌 : MonoBehaviour
 
                 飞牌.onUpdate += () =>
                 {
-                    obj.transform.Rotate(pairoatte * Time.deltaTime);
+                    obj.transform.Rotate(pairotate * Time.deltaTime);
                 };
 
                 obj.GetComponent<单张>().Show("LightningFloorBlueTrail", "paiboom", myself, 飞牌);
@@ -291,7 +291,7 @@ public class 牌 : MonoBehaviour
 
         }); ;
 
-        float delytime = 0.01f;
+        float delaytime = 0.01f;
         foreach (var obj in SpawnPais)
         {
             //要求飞出的牌与人物不产生碰撞
@@ -302,16 +302,16 @@ public class 牌 : MonoBehaviour
 
             // Each card's angle tweens from 0 to width * num, so card n ends n slots around the
             // ring; Lerp by 0.1 each update eases the card toward that point instead of snapping.
-            var second_ = DOTween.To(() => nowangle, X => nowangle = X, width * num, duringtime).SetDelay(delytime).OnUpdate(() =>
+            var second_ = DOTween.To(() => nowangle, X => nowangle = X, width * num, duringtime).SetDelay(delaytime).OnUpdate(() =>
             {
                 obj.transform.position = Vector3.Lerp(obj.transform.position,
                     RotateRound(newbeginpos, newscenter, Vector3.forward, nowangle), 0.1f);
             });
-            obj.transform.DORotate(new Vector3(0, 0, width * num), duringtime, RotateMode.FastBeyond360).SetDelay(delytime);
+            obj.transform.DORotate(new Vector3(0, 0, width * num), duringtime, RotateMode.FastBeyond360).SetDelay(delaytime);
 
             num++;
 
-            delytime += 0.01f;
+            delaytime += 0.01f;
         }
     }
     private float duringtime = 1;

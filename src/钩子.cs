@@ -38,9 +38,9 @@ public class 钩子 : MonoBehaviour
         // Health changes are reported here, and at zero or below the box collider is removed.
         GetComponent<Player_Base>().OnCurrentHealthChange += Die;
     }
-    public void Die(float delat)
+    public void Die(float value)
     {
-        if (delat <= 0)
+        if (value <= 0)
         {
             Destroy(GetComponent<BoxCollider2D>());
         }
@@ -65,7 +65,7 @@ public class 钩子 : MonoBehaviour
         }
     }
     private Skill_Mod hookplayerbase = null;
-    private float beforeanimatospeed = 1f;
+    private float beforeanimatorspeed = 1f;
     public Tweener 被钩子的物体 = null;
 
     public void 向目标发射()
@@ -118,7 +118,7 @@ public class 钩子 : MonoBehaviour
                         });
 
                         hookplayerbase = obj.GetComponent<Skill_Mod>();
-                        beforeanimatospeed = hookplayerbase.通用_愣住();
+                        beforeanimatorspeed = hookplayerbase.通用_愣住();
 
                         // The fixed offset keeps the target at the same spot relative to the hook
                         // for the whole drag.
@@ -144,7 +144,7 @@ public class 钩子 : MonoBehaviour
                               obj.transform.DOMove(new Vector3(obj.transform.position.x, GameCenter.Instance.SpawnPoint1.position.y + obj.GetComponent<Player_Base>().Ground_Offset, 0), 0.3f).OnComplete(() =>
                               {
 
-                                  hookplayerbase.通用_解除_愣住(beforeanimatospeed);
+                                  hookplayerbase.通用_解除_愣住(beforeanimatorspeed);
                               });
                           });
                         // The kill fires the 1 s return. The break limits each cast to the first
@@ -178,6 +178,6 @@ public class 钩子 : MonoBehaviour
 
     private void en()
     {
-        hookplayerbase.通用_解除_愣住(beforeanimatospeed);
+        hookplayerbase.通用_解除_愣住(beforeanimatorspeed);
     }
 }
