@@ -47,7 +47,6 @@ public class Hook : MonoBehaviour
     {
         IsAttack = true;
         Skill_Mod player = AimPoint.GetComponent<Skill_Mod>() ;
-        Player_Base Myself = GetComponent<Player_Base>() ;
         // Each loop dashes to the target within ±1.5 in x over 0 to 0.3s, strikes, then rises 8
         // units above the endpoint in 0.1s. The loop repeats 60 times.
         sequence = DOTween.Sequence(). Append(
@@ -75,7 +74,6 @@ public class Hook : MonoBehaviour
         // The launch sequence below is not stored, so each call to OverAttack starts another one.
         sequence.Kill();
         Skill_Mod player = AimPoint.GetComponent<Skill_Mod>() ;
-        Player_Base Myself = GetComponent<Player_Base>() ;
         // Rise, pause 0.5s, dash in, then free and launch the target. Afterwards the hook retracts
         // to the parent origin and fades while the bend flattens.
         DOTween.Sequence().Append(transform.DOLocalMove(AnimationEndpointLocal + new Vector3(Random.Range(-1.5f,1.5f),8,0) ,0.1f)

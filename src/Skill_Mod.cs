@@ -256,7 +256,6 @@ public class Skill_Mod : MonoBehaviour
         DOTween.Sequence().AppendInterval(0.4f).AppendCallback(() =>
         {
             GameObject Projectile = Instantiate(GameCenter.Instance.AllPrefab["陨石"], Myself.AttackPos.position, Myself.AttackPos.rotation);
-            Vector3 scale = Projectile.transform.localScale;
 
             Projectile.GetComponent<Projectile>().AddForce(Myself.FaceDirection * Vector2.right, 30, 0, -2, 2, gameObject);
         }));
@@ -323,7 +322,6 @@ public class Skill_Mod : MonoBehaviour
             myProjectile = Instantiate(GameCenter.Instance.AllPrefab["花露水爆水"]);
             MasterAudio.PlaySound("落水");
             myProjectile.transform.position = new Vector3(Myself.OpponentPlayer.position.x, -3.92f, 0);
-            Vector3 scale = myProjectile.transform.localScale;
             Destroy(myProjectile, 3);
         })
         .AppendInterval(0.1f).AppendCallback(() =>
@@ -469,7 +467,6 @@ public class Skill_Mod : MonoBehaviour
         Myself.InputAttackGestureOder = "";
         MasterAudio.PlaySound("激光");
         GameObject Projectile = Instantiate(GameCenter.Instance.AllPrefab["bullet"], Myself.AttackPos.position, Myself.AttackPos.rotation);
-        Vector3 scale = Projectile.transform.localScale;
         Projectile.GetComponent<Projectile>().AddForce(Myself.FaceDirection * Vector2.right, 0, -2, 0.3f, gameObject);
     }
     public void 激光鱼_激光雨()
@@ -531,7 +528,6 @@ public class Skill_Mod : MonoBehaviour
         {
             MasterAudio.PlaySound("激光");
             GameObject Projectile = Instantiate(GameCenter.Instance.AllPrefab["bullet"], Myself.AttackPos.position, Myself.AttackPos.rotation);
-            Vector3 scale = Projectile.transform.localScale;
             Projectile.GetComponent<Projectile>().AddForce(Myself.FaceDirection * Vector2.right, 30, 0, -2, 0.6f, gameObject);
         }));
     }
@@ -539,7 +535,6 @@ public class Skill_Mod : MonoBehaviour
     {
         MasterAudio.PlaySound("激光");
         GameObject Projectile = Instantiate(GameCenter.Instance.AllPrefab["bullet"], Myself.AttackPos.position, Myself.AttackPos.rotation);
-        Vector3 scale = Projectile.transform.localScale;
         Projectile.GetComponent<Projectile>().AddForce(Vector2.down, 0, -10, 0.5f, gameObject);
     }
     public void 连射三发()
@@ -982,7 +977,6 @@ public class Skill_Mod : MonoBehaviour
         // call.
         Tweener tweener = transform.DOMoveX(Mathf.Clamp(transform.position.x + distance * Myself.FaceDirection, transform.position.x - GameCenter.Instance.NowSceneDate.PlayerDistance, transform.position.x + GameCenter.Instance.NowSceneDate.PlayerDistance),
               time).SetEase(ease);
-        Vector3 localScale = transform.localScale;
         tweener.OnUpdate(() =>
         {
             JudgeStop?.Invoke(tweener);

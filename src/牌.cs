@@ -302,7 +302,7 @@ public class 牌 : MonoBehaviour
 
             // Each card's angle tweens from 0 to width * num, so card n ends n slots around the
             // ring; Lerp by 0.1 each update eases the card toward that point instead of snapping.
-            var second_ = DOTween.To(() => nowangle, X => nowangle = X, width * num, duringtime).SetDelay(delaytime).OnUpdate(() =>
+            DOTween.To(() => nowangle, X => nowangle = X, width * num, duringtime).SetDelay(delaytime).OnUpdate(() =>
             {
                 obj.transform.position = Vector3.Lerp(obj.transform.position,
                     RotateRound(newbeginpos, newscenter, Vector3.forward, nowangle), 0.1f);

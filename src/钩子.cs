@@ -56,7 +56,6 @@ public class 钩子 : MonoBehaviour
         if (HookPlayer == false)
         {
             GameObject obj = Instantiate(GameCenter.Instance.AllPrefab["手雷"], HookPoint.position, HookPoint.rotation);
-            var locals = obj.transform.localScale;
             obj.GetComponent<Projectile>().AddForce(Vector2.down, 0, -9, 1.1f, this.gameObject, null);
         }
         else
@@ -71,7 +70,6 @@ public class 钩子 : MonoBehaviour
     public void 向目标发射()
     {
         GameObject obj = Instantiate(GameCenter.Instance.AllPrefab["手雷"], HookPoint.position, HookPoint.rotation);
-        var locals = obj.transform.localScale;
 
         // The direction runs from HookPoint toward the hook body, so the grenade flies along the
         // rope.
