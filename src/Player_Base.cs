@@ -1095,6 +1095,5 @@ public class Player_Base : MonoBehaviour
         Gizmos.DrawWireCube(AttackPos.position,AttackArea);
     }
     #endregion
-    public Player_Base() {}
 }
 #endregion
